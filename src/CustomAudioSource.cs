@@ -75,7 +75,28 @@ public class CustomAudioSource : MonoBehaviour
     }
   }
 
+  /// <summary>
+  /// A music source plays while music is on; any source stops once its setting is off.
+  /// </summary>
   public void RefreshState()
   {
+    if(!isSoundSource)
+    {
+      if(SoundManager.instance.isMusic)
+      {
+        if(!audioSource.isPlaying)
+        {
+          audioSource.Play();
+        }
+      }
+      else
+      {
+        audioSource.Stop();
+      }
+    }
+    else if(!SoundManager.instance.isSound)
+    {
+      audioSource.Stop();
+    }
   }
 }

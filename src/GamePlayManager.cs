@@ -101,7 +101,7 @@ public class GamePlayManager : MonoBehaviour {
 	/// only if a character exists at the next index. The spawn itself happens one second later.
 	/// </summary>
 	public bool TryAddedNextTournamentEnemy(BasePlayerController pp) {
-		if (ModeManager.instance.GetModePlay() == Mode.Tournament && enemyPlayer == pp) {
+		if (ModeManager.instance.GetModePlay() == ModePlay.Tournament && enemyPlayer == pp) {
 			posForNextEnemy = pp.transform.localPosition;
 
 			PlayerManager.instance.IncIndexEnemyInSlot();

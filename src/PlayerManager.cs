@@ -141,7 +141,7 @@ public class PlayerManager : MonoBehaviour {
 	/// is ignored.
 	/// </summary>
 	public string GetNameCharacter2() {
-		if (ModeManager.instance.GetModePlay() == Mode.Tournament)
+		if (ModeManager.instance.GetModePlay() == ModePlay.Tournament)
 		{
 			return TournamentsManager.instance.GetCurrentEnemy(indexEnemyInSlot);
 		}

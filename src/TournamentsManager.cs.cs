@@ -1,31 +1,9 @@
 using UnityEngine;
 
-/// <summary>
-/// Serialized by Unity, so the tournament list can be filled in the Inspector.
-/// </summary>
-[System.Serializable]
-public class TournamentInfo
-{
-    public SlotInfo[] slots;
-}
-
 [System.Serializable]
 public class SlotInfo
 {
     public string[] enemies = null;
-}
-
-[System.Serializable]
-public class AllTournamentsData
-{
-    /// <summary>
-    /// Only these four fields are written to the save file; the tournament definitions are not
-    /// saved.
-    /// </summary>
-    public int currentTournamentIndex = 0;
-    public int currentSlotInTournament = 0;
-    public bool needNextSlot = false;
-    public bool needResetSlot = false;
 }
 
 public class TournamentsManager : MonoBehaviour

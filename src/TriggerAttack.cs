@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum TriggerAttackType
-{
-    All,
-    LeftLeg,
-    RightLeg,
-    LeftHang,
-    RightHang
-}
-
 public class AttackTriggersController : MonoBehaviour
 {
     public TriggerBody[] triggersBody;
