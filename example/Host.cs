@@ -10,81 +10,67 @@ using UnityEngine.EventSystems;
 
 public static class Host
 {
-    const float FrameTime = 1f / 30f;
-    static Vector2 stickPosition;
+    static Vector2 pointer;
 
     /// <summary>
     /// Runs one command line and returns what it prints (empty when it prints nothing).
     /// </summary>
     public static string Run(string line)
     {
-        string[] words = (line ?? string.Empty).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 0)
-        {
-            return string.Empty;
-        }
+        string[] w = (line ?? string.Empty).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         try
         {
-            switch (words[0])
+            switch (w.Length == 0 ? string.Empty : w[0])
             {
-                case "call": return words.Length < 3 ? "usage: call OBJECT[#N] METHOD [ARG]" : Call(words[1], words[2], string.Join(" ", words.Skip(3)));
-                case "key": Engine.PressKey(Enum.Parse<KeyCode>(words[1], true)); return Frame(string.Empty);
-                case "keyup": Engine.ReleaseKey(Enum.Parse<KeyCode>(words[1], true)); return Frame(string.Empty);
-                case "touch": return Stick(EventTriggerType.PointerDown, words);
-                case "drag": return Stick(EventTriggerType.Drag, words);
-                case "release": return Stick(EventTriggerType.PointerUp, words);
+                case "": case "quit": return string.Empty;
+                case "call": return w.Length < 3 ? "usage: call OBJECT[#N] METHOD [ARG]" : Call(w[1], w[2], string.Join(" ", w.Skip(3)));
+                case "key": Engine.PressKey(Enum.Parse<KeyCode>(w[1], true)); return Frame(string.Empty);
+                case "keyup": Engine.ReleaseKey(Enum.Parse<KeyCode>(w[1], true)); return Frame(string.Empty);
+                case "touch": return Stick(EventTriggerType.PointerDown, w);
+                case "drag": return Stick(EventTriggerType.Drag, w);
+                case "release": return Stick(EventTriggerType.PointerUp, w);
+                case "show": return Show();
                 case "wait":
-                    for (int i = (int)Math.Round(Number(words[1]) * 30); i > 0; i--)
+                    for (int i = (int)Math.Round(Number(w[1]) * 30); i > 0; i--)
                     {
                         Frame(string.Empty);
                     }
                     return string.Empty;
-                case "show": return Show();
-                case "quit": return string.Empty;
             }
-            return "unknown command: " + words[0];
+            return "unknown command: " + w[0];
         }
         catch (Exception e)
         {
-            while (e is TargetInvocationException && e.InnerException != null)
-            {
-                e = e.InnerException;
-            }
+            e = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
             return "error: " + e.GetType().Name + ": " + e.Message;
         }
     }
 
     /// <summary>
-    /// One frame; when it loaded a scene, one more, so the new scene has started before the next command.
+    /// One frame of 1/30 s; when it loaded a scene, one more, so the new scene has started before the next command.
     /// </summary>
     static string Frame(string output)
     {
         string scene = Engine.SceneName;
-        Engine.Frame(FrameTime);
+        Engine.Frame(1f / 30f);
         if (Engine.SceneName != scene)
         {
-            Engine.Frame(FrameTime);
+            Engine.Frame(1f / 30f);
         }
         return output;
     }
 
-    static float Number(string text)
-    {
-        return float.Parse(text, CultureInfo.InvariantCulture);
-    }
+    static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+
+    static string F(float value, string format) => value.ToString(format, CultureInfo.InvariantCulture);
 
     /// <summary>
     /// A button tap: the public method of that name on a behaviour of the N-th active object of that name.
     /// </summary>
     static string Call(string target, string method, string arg)
     {
-        string name = target;
-        int index = 1;
-        int hash = target.LastIndexOf('#');
-        if (hash > 0 && int.TryParse(target.Substring(hash + 1), out index))
-        {
-            name = target.Substring(0, hash);
-        }
+        int hash = target.LastIndexOf('#'), index = 1;
+        string name = hash > 0 && int.TryParse(target.Substring(hash + 1), out index) ? target.Substring(0, hash) : target;
         GameObject go = Engine.SceneObjects().Where(g => g.activeInHierarchy && g.name == name).Skip(index - 1).FirstOrDefault();
         if (!go)
         {
@@ -92,39 +78,29 @@ public static class Host
         }
         foreach (MonoBehaviour behaviour in go.GetComponents<MonoBehaviour>())
         {
-            foreach (MethodInfo m in behaviour.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == method))
+            foreach (MethodInfo m in behaviour.GetType().GetMethods().Where(m => m.Name == method && m.GetParameters().Length == (arg.Length == 0 ? 0 : 1)))
             {
-                ParameterInfo[] parameters = m.GetParameters();
-                object value = null;
-                if (parameters.Length != (arg.Length == 0 ? 0 : 1) || (arg.Length > 0 && !TryConvert(arg, parameters[0].ParameterType, out value)))
+                ParameterInfo[] p = m.GetParameters();
+                object[] args;
+                try
+                {
+                    args = p.Length == 0 ? new object[0] : new[] { p[0].ParameterType.IsEnum ? Enum.Parse(p[0].ParameterType, arg, true) : Convert.ChangeType(arg, p[0].ParameterType, CultureInfo.InvariantCulture) };
+                }
+                catch (Exception)
                 {
                     continue;
                 }
-                object result = m.Invoke(behaviour, arg.Length == 0 ? new object[0] : new[] { value });
+                object result = m.Invoke(behaviour, args);
                 return Frame(result == null ? string.Empty : result.ToString());
             }
         }
         return "no method " + method + (arg.Length > 0 ? "(" + arg + ")" : string.Empty) + " on " + target;
     }
 
-    static bool TryConvert(string text, Type type, out object value)
-    {
-        value = null;
-        try
-        {
-            value = type.IsEnum ? Enum.Parse(type, text, true) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
-            return true;
-        }
-        catch (Exception)
-        {
-            return false;
-        }
-    }
-
     /// <summary>
     /// The on-screen stick: the entries of the active stick's EventTrigger get a pointer at (X, Y).
     /// </summary>
-    static string Stick(EventTriggerType type, string[] words)
+    static string Stick(EventTriggerType type, string[] w)
     {
         BaseJoystick stick = UnityEngine.Object.FindObjectOfType<BaseJoystick>();
         if (!stick)
@@ -133,12 +109,11 @@ public static class Host
         }
         if (type != EventTriggerType.PointerUp)
         {
-            stickPosition = new Vector2(Number(words[1]), Number(words[2]));
+            pointer = new Vector2(Number(w[1]), Number(w[2]));
         }
-        PointerEventData data = new PointerEventData { position = stickPosition };
         foreach (EventTrigger.Entry entry in stick.GetComponent<EventTrigger>().triggers.Where(e => e.eventID == type).ToList())
         {
-            entry.callback.Invoke(data);
+            entry.callback.Invoke(new PointerEventData { position = pointer });
         }
         return Frame(string.Empty);
     }
@@ -152,26 +127,21 @@ public static class Host
         foreach (GameObject go in Engine.SceneObjects().Where(g => g.activeInHierarchy))
         {
             string name = go.name;
-            Text label = go.GetComponent<Text>();
             Image image = go.GetComponent<Image>();
             Button button = go.GetComponent<Button>();
             Animator animator = go.GetComponent<Animator>();
             BasePlayerController fighter = go.GetComponent<BasePlayerController>();
-            if (label)
+            if (go.GetComponent<Text>())
             {
-                text.Append("\ntext " + name + ": " + label.text.Replace("\n", " "));
+                text.Append("\ntext " + name + ": " + go.GetComponent<Text>().text.Replace("\n", " "));
             }
             if (image && (image.fillAmount < 1f || name.StartsWith("Health") || name.StartsWith("Rage")))
             {
-                text.Append("\nbar " + name + " " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+                text.Append("\nbar " + name + " " + F(image.fillAmount, "0.00"));
             }
-            else if (button)
+            else if (image || button)
             {
-                text.Append("\nbutton " + name + Look(image) + (button.interactable ? string.Empty : " locked"));
-            }
-            else if (image)
-            {
-                text.Append("\nimage " + name + Look(image));
+                text.Append((button ? "\nbutton " : "\nimage ") + name + Look(image) + (button && !button.interactable ? " locked" : string.Empty));
             }
             if (animator && animator.lastClip != null)
             {
@@ -179,8 +149,7 @@ public static class Host
             }
             if (fighter)
             {
-                Vector3 p = fighter.transform.position;
-                text.Append(string.Format(CultureInfo.InvariantCulture, "\nfighter {0} x {1:0.0} y {2:0.0}", name, p.x, p.y));
+                text.Append("\nfighter " + name + " x " + F(go.transform.position.x, "0.0") + " y " + F(go.transform.position.y, "0.0"));
             }
         }
         if (PlayerManager.instance)

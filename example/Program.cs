@@ -9,7 +9,11 @@ public static class Program
     {
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
-        Engine.Frame(1f / 30f);
+        // The load happens at the end of the first frame, the scene's Start in the second.
+        for (int i = 0; i < 2; i++)
+        {
+            Engine.Frame(1f / 30f);
+        }
         Console.WriteLine("Commands: call OBJECT[#N] METHOD [ARG], key K, keyup K, touch X Y, drag X Y, release, wait S, show, quit");
 
         string line;

@@ -1,6 +1,5 @@
 // The scenes and prefabs that Unity keeps in its scene and prefab files, built in code for the console host.
 // Art is blank: every sprite is a named placeholder.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -18,14 +17,11 @@ public static class Scenes
         Engine.RegisterScene("SelectTournament", BuildSelectTournament);
         Engine.RegisterScene("Level1", () => BuildLevel(true));
         Engine.RegisterScene("Level2", () => BuildLevel(false));
-
-        foreach (string layer in new[] { "Player", "Enemy" })
+        foreach (int layer in new[] { LayerMask.NameToLayer("Player"), LayerMask.NameToLayer("Enemy") })
         {
-            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer(layer), LayerMask.NameToLayer(layer));
+            Physics2D.IgnoreLayerCollision(layer, layer);
         }
     }
-
-    #region Helpers
 
     static GameObject Go(string name, Transform parent = null, float x = 0, float y = 0, bool ui = false)
     {
@@ -48,23 +44,16 @@ public static class Scenes
     /// <summary>
     /// A template root is a plain Transform, so a UI prefab is the template's RectTransform child.
     /// </summary>
-    static GameObject Prefab(string name, bool ui = false)
-    {
-        return ui ? UI(name, Engine.Template(name).transform) : Engine.Template(name);
-    }
+    static GameObject Prefab(string name, bool ui = false) => ui ? UI(name, Engine.Template(name).transform) : Engine.Template(name);
 
-    static Image Img(string name, Transform parent, string sprite = null, float x = 0, float y = 0)
-    {
-        return SetImage(UI(name, parent, x, y), sprite);
-    }
+    static T Manager<T>() where T : Component => Go(typeof(T).Name).AddComponent<T>();
+
+    static Image Img(string name, Transform parent, string sprite = null) => SetImage(UI(name, parent), sprite);
 
     static Image SetImage(GameObject go, string sprite)
     {
         Image image = go.AddComponent<Image>();
-        if (sprite != null)
-        {
-            image.sprite = new Sprite(sprite);
-        }
+        image.sprite = sprite == null ? null : new Sprite(sprite);
         return image;
     }
 
@@ -75,16 +64,20 @@ public static class Scenes
         return label;
     }
 
-    static Button Btn(string name, Transform parent)
-    {
-        return MakeButton(UI(name, parent));
-    }
-
     static Button MakeButton(GameObject go)
     {
         SetImage(go, null);
         return go.AddComponent<Button>();
     }
+
+    static Button Btn(string name, Transform parent, bool active = true)
+    {
+        Button button = MakeButton(UI(name, parent));
+        button.gameObject.SetActive(active);
+        return button;
+    }
+
+    static T Btn<T>(string name, Transform parent) where T : Component => Btn(name, parent).gameObject.AddComponent<T>();
 
     static void Buttons(Transform parent, string names)
     {
@@ -111,42 +104,23 @@ public static class Scenes
         return animator;
     }
 
-    static Animator MenuAnimator(GameObject go)
-    {
-        return Anim(go, Clip("show", .3f), Clip("hide", .3f, (.3f, "Deactivate")));
-    }
+    static Animator MenuAnimator(GameObject go) => Anim(go, Clip("show", .3f), Clip("hide", .3f, (.3f, "Deactivate")));
 
-    static TriggerAttack Trigger(GameObject go, TriggerAttackType type, float width, float height, float offsetX = 0, float offsetY = 0)
+    static GameObject Trigger(GameObject go, TriggerAttackType type, float width, float height, float offsetX = 0, float offsetY = 0)
     {
-        TriggerAttack trigger = go.AddComponent<TriggerAttack>();
-        trigger.type = type;
+        go.AddComponent<TriggerAttack>().type = type;
         BoxCollider2D box = go.AddComponent<BoxCollider2D>();
         box.size = new Vector2(width, height);
         box.offset = new Vector2(offsetX, offsetY);
-        return trigger;
-    }
-
-    static GameObject SkillPrefab(string name, TriggerAttackType type, float width, float height, float offsetX, float offsetY)
-    {
-        GameObject go = Prefab(name);
-        Trigger(go, type, width, height, offsetX, offsetY);
         return go;
     }
 
-    #endregion
-
-    #region MainMenu
-
     static void BuildMainMenu()
     {
-        Go("PlayerManager").AddComponent<PlayerManager>();
+        Manager<PlayerManager>();
+        Manager<SkillsManager>().skills = new[] { Skill(SkillType.Spikes, 0), Skill(SkillType.Hook, 1), Skill(SkillType.Laser, 2), Skill(SkillType.Freeze, 3) };
 
-        Go("SkillsManager").AddComponent<SkillsManager>().skills = new[]
-        {
-            Skill(SkillType.Spikes, 0), Skill(SkillType.Hook, 1), Skill(SkillType.Laser, 2), Skill(SkillType.Freeze, 3),
-        };
-
-        TournamentsManager tournaments = Go("TournamentsManager").AddComponent<TournamentsManager>();
+        TournamentsManager tournaments = Manager<TournamentsManager>();
         tournaments.tournaments = new[]
         {
             Tournament("T1", 200, SkillType.Spikes, false, "Ninja", "Robot Monk", "Monk"),
@@ -155,20 +129,18 @@ public static class Scenes
         tournaments.scenesForPlay = new[] { "Level1", "Level2" };
         tournaments.favoriteSceneForPlay = string.Empty;
 
-        CharactersManager characters = Go("CharactersManager").AddComponent<CharactersManager>();
+        CharactersManager characters = Manager<CharactersManager>();
         characters.characters = new[] { Character("Boxer", true), Character("Ninja", true), Character("Robot", false), Character("Monk", false) };
         characters.priceUnlockCharacter = 100;
 
-        Go("ModeManager").AddComponent<ModeManager>();
-        Go("SoundManager").AddComponent<SoundManager>();
-
-        AdmobManager ads = Go("AdmobManager").AddComponent<AdmobManager>();
+        Manager<ModeManager>();
+        Manager<SoundManager>();
+        AdmobManager ads = Manager<AdmobManager>();
         ads.bannerId = "banner-test";
         ads.interstitialId = "interstitial-test";
         ads.rewardedVideoId = "rewarded-test";
         ads.rewardCoins = 100;
-
-        Go("LoadingScreenManager").AddComponent<LoadingScreenManager>();
+        Manager<LoadingScreenManager>();
 
         GameObject music = Go("Music");
         AudioSource source = music.AddComponent<AudioSource>();
@@ -187,35 +159,23 @@ public static class Scenes
         menu.goMusicOff = Img("MusicOff", go.transform, "music-off").gameObject;
     }
 
-    static SkillInfo Skill(SkillType type, int openTournamentIndex)
+    static SkillInfo Skill(SkillType type, int openTournamentIndex) =>
+        new SkillInfo { type = type, name = type.ToString(), icon = new Sprite(type.ToString().ToLower()), openTournamentIndex = openTournamentIndex };
+
+    static TournamentInfo Tournament(string name, int coins, SkillType skill, bool skillSlot2, params string[] slots) => new TournamentInfo
     {
-        return new SkillInfo { type = type, name = type.ToString(), icon = new Sprite(type.ToString().ToLower()), openTournamentIndex = openTournamentIndex };
-    }
+        name = name,
+        slots = slots.Select(enemies => new TournamentSlotInfo { enemies = enemies.Split(' ') }).ToArray(),
+        coinsReward = coins,
+        skillReward = skill,
+        isSkillSlot2Reward = skillSlot2,
+    };
 
-    static TournamentInfo Tournament(string name, int coins, SkillType skill, bool skillSlot2, params string[] slots)
-    {
-        return new TournamentInfo
-        {
-            name = name,
-            slots = slots.Select(enemies => new TournamentSlotInfo { enemies = enemies.Split(' ') }).ToArray(),
-            coinsReward = coins,
-            skillReward = skill,
-            isSkillSlot2Reward = skillSlot2,
-        };
-    }
-
-    static CharacterInfo Character(string name, bool isOpen)
-    {
-        return new CharacterInfo { name = name, icon = new Sprite(name.ToLower()), isOpen = isOpen, prefab = Fighter(name) };
-    }
-
-    #endregion
-
-    #region Fighter
+    static CharacterInfo Character(string name, bool isOpen) =>
+        new CharacterInfo { name = name, icon = new Sprite(name.ToLower()), isOpen = isOpen, prefab = Fighter(name) };
 
     /// <summary>
-    /// One fighter prefab: both controllers (GamePlayManager drops the one it does not need), the border and
-    /// effect points, the body and the four limb triggers.
+    /// A fighter prefab with both controllers; GamePlayManager drops the one it does not need.
     /// </summary>
     static BasePlayerController Fighter(string name)
     {
@@ -233,7 +193,7 @@ public static class Scenes
         List<TriggerAttack> triggers = new List<TriggerAttack>();
         foreach ((TriggerAttackType type, float y) in new[] { (TriggerAttackType.LeftHang, 2.2f), (TriggerAttackType.RightHang, 2f), (TriggerAttackType.LeftLeg, .8f), (TriggerAttackType.RightLeg, .6f) })
         {
-            triggers.Add(Trigger(Go(type.ToString(), t, .9f, y), type, .6f, .4f));
+            triggers.Add(Trigger(Go(type.ToString(), t, .9f, y), type, .6f, .4f).GetComponent<TriggerAttack>());
         }
 
         Anim(root, FighterClips());
@@ -249,13 +209,12 @@ public static class Scenes
         attack.triggersBody = new[] { triggerBody };
         attack.triggersAttack = triggers.ToArray();
         root.AddComponent<PlayerParameters>();
-
         return root.GetComponent<UserPlayerController>();
     }
 
     /// <summary>
-    /// The clips call what the game's own clips call: limb triggers on and off, skill spawns, and the end of
-    /// the busy state. Walking, standing, jumping, crouching and blocking have no clip, so they never read as busy.
+    /// The clips call what the game's own clips call. Walking, standing, jumping, crouching and blocking have
+    /// no clip, so they never read as busy.
     /// </summary>
     static AnimationClip[] FighterClips()
     {
@@ -280,50 +239,41 @@ public static class Scenes
         return clips.ToArray();
     }
 
-    #endregion
-
-    #region Menus
-
     static void BuildSelectCharacter()
     {
         GameObject root = UI("SelectCharacterMenu");
         SelectCharacterMenu menu = root.AddComponent<SelectCharacterMenu>();
-
         GameObject cell = Prefab("CharacterCell", true);
-        SelectCharacterCell prefabCell = cell.AddComponent<SelectCharacterCell>();
+        menu.prefabCell = cell.AddComponent<SelectCharacterCell>();
         MakeButton(cell);
-        prefabCell.imageIcon = Img("Icon", cell.transform);
-        prefabCell.animatorSelectedP1 = Anim(Img("P1", cell.transform, "p1").gameObject);
-        prefabCell.animatorSelectedP2 = Anim(Img("P2", cell.transform, "p2").gameObject);
-        menu.prefabCell = prefabCell;
+        menu.prefabCell.imageIcon = Img("Icon", cell.transform);
+        menu.prefabCell.animatorSelectedP1 = Anim(Img("P1", cell.transform, "p1").gameObject);
+        menu.prefabCell.animatorSelectedP2 = Anim(Img("P2", cell.transform, "p2").gameObject);
         menu.parentCells = UI("Cells", root.transform).transform;
 
         menu.panelSkills = Img("PanelSkills", root.transform, "panel").gameObject;
         foreach (SkillType type in new[] { SkillType.Spikes, SkillType.Hook, SkillType.Laser, SkillType.Freeze })
         {
-            Button button = Btn("Skill" + type, menu.panelSkills.transform);
-            ButtonSkillList item = button.gameObject.AddComponent<ButtonSkillList>();
+            ButtonSkillList item = Btn<ButtonSkillList>("Skill" + type, menu.panelSkills.transform);
             item.type = type;
-            item.imageBorder = button.image;
-            item.imageIcon = Img("Icon", button.transform);
-            item.textName = Txt("Name", button.transform);
-            item.textForUnlock = Txt("ForUnlock", button.transform);
+            item.imageBorder = item.GetComponent<Image>();
+            item.imageIcon = Img("Icon", item.transform);
+            item.textName = Txt("Name", item.transform);
+            item.textForUnlock = Txt("ForUnlock", item.transform);
         }
 
         for (int number = 1; number <= 2; number++)
         {
-            Button button = Btn("ButtonSkill" + number, null);
-            ButtonSkillPlayer slot = button.gameObject.AddComponent<ButtonSkillPlayer>();
+            ButtonSkillPlayer slot = Btn<ButtonSkillPlayer>("ButtonSkill" + number, null);
             slot.skillButtonNumber = number;
-            slot.imageIcon = Img("Icon", button.transform);
-            slot.imageLocked = Img("Locked", button.transform, "lock");
-            slot.textEmpty = Txt("Empty", button.transform, "EMPTY");
+            slot.imageIcon = Img("Icon", slot.transform);
+            slot.imageLocked = Img("Locked", slot.transform, "lock");
+            slot.textEmpty = Txt("Empty", slot.transform, "EMPTY");
         }
 
-        Button unlock = Btn("ButtonRandomUnlock", null);
-        ButtonRandomUnlock random = unlock.gameObject.AddComponent<ButtonRandomUnlock>();
-        random.buttonUnlockRandom = unlock;
-        random.textUnlockRandom = Txt("Text", unlock.transform);
+        ButtonRandomUnlock unlock = Btn<ButtonRandomUnlock>("ButtonRandomUnlock", null);
+        unlock.buttonUnlockRandom = unlock.GetComponent<Button>();
+        unlock.textUnlockRandom = Txt("Text", unlock.transform);
     }
 
     static void BuildSelectTournament()
@@ -335,22 +285,22 @@ public static class Scenes
         select.prefabTournamentCellGift = TournamentCellPrefab("GiftCell", "gift");
         select.textTournamentName = Txt("TournamentName", root.transform);
         select.rtParentSlots = (RectTransform)UI("Slots", root.transform).transform;
-        select.rtVS = (RectTransform)Img("VS", root.transform, "vs").transform;
+        select.rtVS = Img("VS", root.transform, "vs").rectTransform;
         select.buttonFight = Btn("ButtonFight", root.transform);
         select.buttonCollect = Btn("ButtonCollect", root.transform);
         Btn("ButtonBack", root.transform);
 
-        GameObject panel = Img("PanelCollect", root.transform, "panel").gameObject;
-        panel.SetActive(false);
-        select.panelCollect = panel;
-        select.animatorPanelCollect = Anim(panel);
-        select.animatorCase = Anim(Img("Case", panel.transform, "case").gameObject);
-        select.buttonOpen = Btn("ButtonOpen", panel.transform);
-        select.textCoins = Txt("Coins", panel.transform);
-        select.imageSkill = Img("Skill", panel.transform);
-        select.imageSkill2 = Img("Skill2", panel.transform, "slot2");
-        select.textSkill = Txt("SkillText", panel.transform);
-        select.textTapToContinue = Txt("TapToContinue", panel.transform, "TAP TO CONTINUE");
+        Transform panel = Img("PanelCollect", root.transform, "panel").transform;
+        select.panelCollect = panel.gameObject;
+        select.animatorPanelCollect = Anim(panel.gameObject);
+        select.animatorCase = Anim(Img("Case", panel, "case").gameObject);
+        select.buttonOpen = Btn("ButtonOpen", panel);
+        select.textCoins = Txt("Coins", panel);
+        select.imageSkill = Img("Skill", panel);
+        select.imageSkill2 = Img("Skill2", panel, "slot2");
+        select.textSkill = Txt("SkillText", panel);
+        select.textTapToContinue = Txt("TapToContinue", panel, "TAP TO CONTINUE");
+        panel.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -364,11 +314,8 @@ public static class Scenes
         cell.go1 = Icons(go.transform, "One", 1, sprite, out cell.imagesIcon1);
         cell.go2 = Icons(go.transform, "Two", 2, sprite, out cell.imagesIcon2);
         cell.go3 = Icons(go.transform, "Three", 3, sprite, out cell.imagesIcon3);
-        if (sprite != null)
-        {
-            cell.go2.SetActive(false);
-            cell.go3.SetActive(false);
-        }
+        cell.go2.SetActive(sprite == null);
+        cell.go3.SetActive(sprite == null);
         return cell;
     }
 
@@ -379,21 +326,16 @@ public static class Scenes
         return group;
     }
 
-    #endregion
-
-    #region Level
-
     static void BuildLevel(bool floatingStick)
     {
         Go("Main Camera").AddComponent<Camera>();
-        Go("AddedMainGamePrefab").AddComponent<AddedMainGamePrefab>().mainPrefab = MainGame(floatingStick);
+        Manager<AddedMainGamePrefab>().mainPrefab = MainGame(floatingStick);
     }
 
     static GameObject MainGame(bool floatingStick)
     {
         GameObject root = Prefab("MainGame");
         Transform t = root.transform;
-
         GameObject camera = Go("GameCamera", t);
         camera.AddComponent<Camera>();
         camera.AddComponent<GameCamera>();
@@ -414,16 +356,14 @@ public static class Scenes
         game.prefabHitBody = Prefab("HitBody");
         game.prefabGroundSmoke = Prefab("GroundSmoke");
         game.skillSpikePrefab1 = Prefab("Spikes1");
-        game.skillSpikePrefab2 = SkillPrefab("Spikes2", TriggerAttackType.Spikes, 1.5f, 2, 0, 1);
+        game.skillSpikePrefab2 = Trigger(Prefab("Spikes2"), TriggerAttackType.Spikes, 1.5f, 2, 0, 1);
         game.skillSpikePrefab3 = Prefab("Spikes3");
-        game.skillLaserPrefab1 = SkillPrefab("Laser", TriggerAttackType.Laser, 8, .6f, 4, 0);
-        game.skillFreezePrefab1 = SkillPrefab("Freeze1", TriggerAttackType.Frost, 8, 3, 0, 1.5f);
+        game.skillLaserPrefab1 = Trigger(Prefab("Laser"), TriggerAttackType.Laser, 8, .6f, 4, 0);
+        game.skillFreezePrefab1 = Trigger(Prefab("Freeze1"), TriggerAttackType.Frost, 8, 3, 0, 1.5f);
         game.skillFreezePrefab2 = Prefab("Freeze2");
-        GameObject hook = Prefab("Hook");
-        hook.AddComponent<Hook>();
-        Trigger(hook, TriggerAttackType.Hook, .6f, .6f);
-        game.skillHookPrefab1 = hook;
-
+        game.skillHookPrefab1 = Prefab("Hook");
+        game.skillHookPrefab1.AddComponent<Hook>();
+        Trigger(game.skillHookPrefab1, TriggerAttackType.Hook, .6f, .6f);
         return root;
     }
 
@@ -442,31 +382,31 @@ public static class Scenes
     static MenuInGame BuildMenuInGame(Transform parent, bool floatingStick)
     {
         GameObject go = UI("MenuInGame", parent);
-
-        GameObject playGo = UI("PlayMenu", go.transform);
-        PlayMenu play = playGo.AddComponent<PlayMenu>();
-        play.btnSkill1 = ControlBtn("ButtonSkill1", playGo.transform, StateAttack.Skill1);
+        Transform playGo = UI("PlayMenu", go.transform).transform;
+        PlayMenu play = playGo.gameObject.AddComponent<PlayMenu>();
+        play.btnSkill1 = ControlBtn("ButtonSkill1", playGo, StateAttack.Skill1);
         play.imageIconSkill1 = Img("Icon", play.btnSkill1.transform);
-        play.btnSkill2 = ControlBtn("ButtonSkill2", playGo.transform, StateAttack.Skill2);
+        play.btnSkill2 = ControlBtn("ButtonSkill2", playGo, StateAttack.Skill2);
         play.imageIconSkill2 = Img("Icon", play.btnSkill2.transform);
-        ControlBtn("ButtonHang", playGo.transform, StateAttack.HitHang);
-        ControlBtn("ButtonLeg", playGo.transform, StateAttack.HitLeg);
-        ControlBtn("ButtonBlock", playGo.transform, StateAttack.Block);
-        Buttons(playGo.transform, "Pause");
-        Joystick(playGo.transform, floatingStick);
+        ControlBtn("ButtonHang", playGo, StateAttack.HitHang);
+        ControlBtn("ButtonLeg", playGo, StateAttack.HitLeg);
+        ControlBtn("ButtonBlock", playGo, StateAttack.Block);
+        Buttons(playGo, "Pause");
+        Joystick(playGo, floatingStick);
 
-        GameObject overGo = UI("GameOverMenu", go.transform);
-        GameOverMenu over = overGo.AddComponent<GameOverMenu>();
-        over.goWin = Img("Win", overGo.transform, "win").gameObject;
-        over.goLose = Img("Lose", overGo.transform, "lose").gameObject;
-        over.goEnd = Img("End", overGo.transform, "end").gameObject;
-        over.buttonReward1 = RewardedBtn("ButtonReward1", overGo.transform);
-        over.buttonReward2 = RewardedBtn("ButtonReward2", overGo.transform);
-        over.buttonInstagram = Btn("ButtonInstagram", overGo.transform);
-        over.buttonFacebook = Btn("ButtonFacebook", overGo.transform);
-        over.textRewardCoins = Txt("RewardCoins", overGo.transform);
-        over.textRewardCoins2 = Txt("RewardCoins2", overGo.transform);
-        Buttons(overGo.transform, "Continue Menu Restart");
+        Transform overGo = UI("GameOverMenu", go.transform).transform;
+        GameOverMenu over = overGo.gameObject.AddComponent<GameOverMenu>();
+        over.goWin = Img("Win", overGo, "win").gameObject;
+        over.goLose = Img("Lose", overGo, "lose").gameObject;
+        over.goEnd = Img("End", overGo, "end").gameObject;
+        // The game over menu shows the reward or the social buttons only when the match is lost.
+        over.buttonReward1 = RewardedBtn("ButtonReward1", overGo);
+        over.buttonReward2 = RewardedBtn("ButtonReward2", overGo);
+        over.buttonInstagram = Btn("ButtonInstagram", overGo, false);
+        over.buttonFacebook = Btn("ButtonFacebook", overGo, false);
+        over.textRewardCoins = Txt("RewardCoins", overGo);
+        over.textRewardCoins2 = Txt("RewardCoins2", overGo);
+        Buttons(overGo, "Continue Menu Restart");
 
         GameObject pauseGo = UI("PauseMenu", go.transform);
         pauseGo.AddComponent<PauseMenu>();
@@ -474,26 +414,26 @@ public static class Scenes
 
         MenuInGame menu = go.AddComponent<MenuInGame>();
         go.AddComponent<CanvasScaler>();
-        menu.playMenu = MenuAnimator(playGo);
-        menu.gameOverMenu = MenuAnimator(overGo);
+        menu.playMenu = MenuAnimator(playGo.gameObject);
+        menu.gameOverMenu = MenuAnimator(overGo.gameObject);
         menu.pauseMenu = MenuAnimator(pauseGo);
         return menu;
     }
 
     static Button ControlBtn(string name, Transform parent, StateAttack type)
     {
-        Button button = Btn(name, parent);
-        button.gameObject.AddComponent<ControlButton>().type = type;
-        return button;
+        ControlButton button = Btn<ControlButton>(name, parent);
+        button.type = type;
+        return button.GetComponent<Button>();
     }
 
     static Button RewardedBtn(string name, Transform parent)
     {
-        Button button = Btn(name, parent);
-        ButtonRewarded rewarded = button.gameObject.AddComponent<ButtonRewarded>();
-        rewarded.texts = new[] { Txt("Text", button.transform, "+100") };
-        rewarded.images = new Image[0];
-        return button;
+        ButtonRewarded button = Btn<ButtonRewarded>(name, parent);
+        button.texts = new[] { Txt("Text", button.transform, "+100") };
+        button.images = new Image[0];
+        button.gameObject.SetActive(false);
+        return button.GetComponent<Button>();
     }
 
     /// <summary>
@@ -505,22 +445,12 @@ public static class Scenes
         GameObject go = UI("Joystick", parent, 150, 150, 200, 200);
         Image background = SetImage(go, "stick");
         go.AddComponent<EventTrigger>();
-        Image knob = Img("Knob", go.transform, "knob");
-
-        BaseJoystick stick;
+        BaseJoystick stick = floating ? go.AddComponent<MoveJoystickFloat>() : go.AddComponent<MoveJoystick>();
+        stick.centerJoystick = Img("Knob", go.transform, "knob");
         if (floating)
         {
-            MoveJoystickFloat floatStick = go.AddComponent<MoveJoystickFloat>();
-            floatStick.bkgJoystick = background;
-            floatStick.accessMoveRect = (RectTransform)UI("StickArea", parent, 300, 300, 600, 600).transform;
-            stick = floatStick;
+            ((MoveJoystickFloat)stick).bkgJoystick = background;
+            ((MoveJoystickFloat)stick).accessMoveRect = (RectTransform)UI("StickArea", parent, 300, 300, 600, 600).transform;
         }
-        else
-        {
-            stick = go.AddComponent<MoveJoystick>();
-        }
-        stick.centerJoystick = knob;
     }
-
-    #endregion
 }
