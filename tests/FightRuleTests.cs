@@ -92,6 +92,17 @@ public class FightRuleTests : GameTest
         Assert.Equal(key == "Alpha3", !Enemy.GetComponent<Animator>().enabled);
     }
 
+    [Fact]
+    public void A_hook_on_a_block_comes_back_without_its_target()
+    {
+        Fight();
+        Enemy.SetStateAnimatorAttack(StateAnimatorAction.StayBlock);
+        Run("key Alpha4", "keyup Alpha4", "wait 1");
+        Assert.Equal(6f, Enemy.transform.position.x - User.transform.position.x, 1);
+        Assert.Equal("skillHookEnd", Clip(User));
+        Assert.Null(Object.FindObjectOfType<Hook>());
+    }
+
     [Theory]
     [InlineData("I", "StayHitHang")]
     [InlineData("O", "StayHitLeg")]

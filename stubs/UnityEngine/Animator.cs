@@ -33,7 +33,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public List<AnimationClip> clips = new List<AnimationClip>();
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         AnimationClip current;
         float clipTime;
         int nextEvent, playCount;
@@ -51,9 +50,9 @@ namespace UnityEngine
             lastClip = name;
         }
 
+        // A trigger starts its clip at once and no clip reads a bool, so these keep nothing.
         public void ResetTrigger(string name) { }
-        public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool value; return bools.TryGetValue(name, out value) && value; }
+        public void SetBool(string name, bool value) { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {

@@ -137,8 +137,6 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Call(this, methodName, Time.time + time)); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(c => c.target == this && c.method == methodName); }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(c => c.target == this); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Exists(c => c.target == this && c.method == methodName); }
 
         /// <summary>
         /// Runs to the first yield at once, then resumes once a frame.
@@ -148,8 +146,6 @@ namespace UnityEngine
             if (routine.MoveNext()) Engine.coroutines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(this, routine));
             return new Coroutine();
         }
-
-        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.Key == this); }
     }
 
     /// <summary>
@@ -185,8 +181,6 @@ namespace UnityEngine
         }
 
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
