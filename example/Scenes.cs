@@ -41,10 +41,7 @@ public static class Scenes
         return go;
     }
 
-    /// <summary>
-    /// A template root is a plain Transform, so a UI prefab is the template's RectTransform child.
-    /// </summary>
-    static GameObject Prefab(string name, bool ui = false) => ui ? UI(name, Engine.Template(name).transform) : Engine.Template(name);
+    static GameObject Prefab(string name, bool ui = false) => Engine.Template(name, ui);
 
     static T Manager<T>() where T : Component => Go(typeof(T).Name).AddComponent<T>();
 

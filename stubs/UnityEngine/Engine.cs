@@ -39,10 +39,9 @@ namespace UnityEngine
         /// <summary>
         /// A prefab root outside the scene: no callbacks, not found; Instantiate puts a clone into the scene.
         /// </summary>
-        public static GameObject Template(string name)
+        public static GameObject Template(string name, bool rect = false)
         {
-            GameObject go = new GameObject(name, typeof(Transform));
-            roots.Remove(go);
+            GameObject go = new GameObject(name, rect);
             go.isTemplate = true;
             return go;
         }
