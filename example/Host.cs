@@ -51,9 +51,9 @@ public static class Host
     /// </summary>
     static string Frame(string output)
     {
-        string scene = Engine.SceneName;
+        int loads = Engine.SceneLoads;
         Engine.Frame(1f / 30f);
-        if (Engine.SceneName != scene)
+        if (Engine.SceneLoads != loads)
         {
             Engine.Frame(1f / 30f);
         }

@@ -171,7 +171,7 @@ public class JobTests : GameTest
         Fight();
         Kill(User);
         Assert.True(Shown("Lose"));
-        Run("call GameOverMenu ClickContinue", "wait 0.1");
+        Assert.Contains("fighter ", Run("call GameOverMenu ClickContinue", "show"));
         Kill(User);
         Assert.True(Shown("End") && Shown("ButtonReward2"));
         Assert.False(Shown("ButtonReward1") || Shown("ButtonInstagram"));

@@ -34,6 +34,9 @@ namespace UnityEngine
 
         public static string SceneName { get; private set; }
 
+        /// <summary>How many scene loads have run, a reload of the same scene included.</summary>
+        public static int SceneLoads { get; private set; }
+
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
         /// <summary>
@@ -167,6 +170,7 @@ namespace UnityEngine
                 }
             }
             SceneName = name;
+            SceneLoads++;
             building++;
             try
             {
