@@ -7,10 +7,21 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 
 public static class Host
 {
     static Vector2 pointer;
+
+    /// <summary>
+    /// The game's start: the scenes registered, then MainMenu loaded and started.
+    /// </summary>
+    public static void Start()
+    {
+        Scenes.Register();
+        SceneManager.LoadScene("MainMenu");
+        Frame(string.Empty);
+    }
 
     /// <summary>
     /// Runs one command line and returns what it prints (empty when it prints nothing).

@@ -1,19 +1,11 @@
 // The console host: Unity's part for the game in ../src, one typed command a line (see Host).
 using System;
-using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public static class Program
 {
     public static void Main()
     {
-        Scenes.Register();
-        SceneManager.LoadScene("MainMenu");
-        // The load happens at the end of the first frame, the scene's Start in the second.
-        for (int i = 0; i < 2; i++)
-        {
-            Engine.Frame(1f / 30f);
-        }
+        Host.Start();
         Console.WriteLine("Commands: call OBJECT[#N] METHOD [ARG], key K, keyup K, touch X Y, drag X Y, release, wait S, show, quit");
 
         string line;

@@ -124,7 +124,6 @@ public static class Scenes
             Tournament("T2", 300, SkillType.Hook, true, "Robot", "Monk", "Ninja Robot"),
         };
         tournaments.scenesForPlay = new[] { "Level1", "Level2" };
-        tournaments.favoriteSceneForPlay = string.Empty;
 
         CharactersManager characters = Manager<CharactersManager>();
         characters.characters = new[] { Character("Boxer", true), Character("Ninja", true), Character("Robot", false), Character("Monk", false) };
@@ -136,7 +135,6 @@ public static class Scenes
         ads.bannerId = "banner-test";
         ads.interstitialId = "interstitial-test";
         ads.rewardedVideoId = "rewarded-test";
-        ads.rewardCoins = 100;
         Manager<LoadingScreenManager>();
 
         GameObject music = Go("Music");

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -33,11 +32,8 @@ public abstract class GameTest : IDisposable
     protected static void Start()
     {
         Engine.Reset();
-        Scenes.Register();
         UnityEngine.Random.InitState(7);
-        SceneManager.LoadScene("MainMenu");
-        Engine.Frame(1f / 30f);
-        Engine.Frame(1f / 30f);
+        Host.Start();
     }
 
     /// <summary>Host commands; a command the host cannot carry out fails the test.</summary>

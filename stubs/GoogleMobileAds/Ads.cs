@@ -24,8 +24,6 @@ namespace GoogleMobileAds.Api
 
 	public class Reward : EventArgs
 	{
-		public string Type { get; set; }
-		public double Amount { get; set; }
 	}
 
 	public class BannerView
@@ -144,7 +142,7 @@ namespace GoogleMobileAds.Api
 			{
 				if (!(handler.Target is UnityEngine.Object target) || target)
 				{
-					handler(this, new Reward { Type = "Reward", Amount = 1 });
+					handler(this, new Reward());
 				}
 			}
 			if (OnAdClosed != null)
@@ -160,6 +158,5 @@ namespace GoogleMobileAds.Api
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message { get; set; }
 	}
 }

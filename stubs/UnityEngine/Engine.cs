@@ -388,7 +388,6 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
@@ -464,10 +463,11 @@ namespace UnityEngine
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            long key = Math.Min(layer1, layer2) * 64L + Math.Max(layer1, layer2);
-            if (ignore) ignored.Add(key);
-            else ignored.Remove(key);
+            if (ignore) ignored.Add(Pair(layer1, layer2));
+            else ignored.Remove(Pair(layer1, layer2));
         }
+
+        static long Pair(int layer1, int layer2) { return Math.Min(layer1, layer2) * 64L + Math.Max(layer1, layer2); }
 
         internal static void Clear() { contacts.Clear(); }
 
@@ -481,8 +481,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    int la = a.gameObject.layer, lb = b.gameObject.layer;
-                    if (a.gameObject == b.gameObject || ignored.Contains(Math.Min(la, lb) * 64L + Math.Max(la, lb))) continue;
+                    if (a.gameObject == b.gameObject || ignored.Contains(Pair(a.gameObject.layer, b.gameObject.layer))) continue;
                     if (!a.Bounds().Overlaps(b.Bounds())) continue;
                     long key = a.id * 1000000000L + b.id;
                     now.Add(key);
