@@ -1031,6 +1031,7 @@ public class BasePlayerController : MonoBehaviour
             }
         }
 
+        bool wasAlive = currentHealth > 0;
         currentHealth -= damage;
         
         RefreshUI();
@@ -1055,10 +1056,10 @@ public class BasePlayerController : MonoBehaviour
             }
         }
 
-        if (currentHealth <= 0)
+        if (currentHealth <= 0 && wasAlive)
         {
             // On defeat, if another tournament opponent was queued this fighter is removed after 1
-            // s. Otherwise the match ends.
+            // s. Otherwise the match ends. A fighter already down is not defeated again.
             bool hasAddedEnemy = GamePlayManager.instance.TryAddedNextTournamentEnemy(this);
 
             if (hasAddedEnemy)

@@ -199,18 +199,22 @@ public class BotPlayerController : BasePlayerController
     private void StartAttackWithDelay(float delay, bool isJumpAttack)
     {
 
-        // Each call cancels the pending strike of the same kind and schedules a new one. At most
-        // one standing and one jump strike are ever queued.
+        // A strike of the same kind already pending keeps its delay, so it fires even though this
+        // runs every frame. At most one standing and one jump strike are ever queued.
         if (isJumpAttack)
         {
-            CancelInvoke("StartAttackJump");
-            Invoke("StartAttackJump", delay);
+            if (!IsInvoking("StartAttackJump"))
+            {
+                Invoke("StartAttackJump", delay);
+            }
 
         }
         else
         {
-            CancelInvoke("StartAttack");
-            Invoke("StartAttack", delay);
+            if (!IsInvoking("StartAttack"))
+            {
+                Invoke("StartAttack", delay);
+            }
         }
     }
     private void StartAttackJump()

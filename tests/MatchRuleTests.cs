@@ -30,6 +30,7 @@ public class MatchRuleTests : GameTest
         Assert.Equal("Robot", Enemy.name);
         BasePlayerController robot = Enemy;
         Kill(robot);
+        robot.SetDamage(StateAnimatorAction.StayHitHang, robot.transform.position, 0, 0);
         Run("wait 1");
         Assert.False(robot);
         Assert.Equal("Monk", Enemy.name);

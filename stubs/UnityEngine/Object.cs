@@ -136,6 +136,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Call(this, methodName, Time.time + time)); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(c => c.target == this && c.method == methodName); }
+        public bool IsInvoking(string methodName) { return Engine.invokes.Exists(c => c.target == this && c.method == methodName); }
 
         /// <summary>
         /// Runs to the first yield at once, then resumes once a frame.
