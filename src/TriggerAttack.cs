@@ -1,117 +1,86 @@
 using UnityEngine;
 
-public class AttackTriggersController : MonoBehaviour
+/// <summary>
+/// Hit zone owned by an attacking fighter. It registers one contact per activation. Skill zones
+/// then disable only this component, and every other zone deactivates its whole object.
+/// </summary>
+public class TriggerAttack : MonoBehaviour
 {
-    public TriggerBody[] triggersBody;
-    public TriggerAttack[] triggersAttack;
-
-    private void Start()
-    {
-
-    }
-
+    [HideInInspector]
+    public BasePlayerController player;
+    public TriggerAttackType type;
     /// <summary>
-    /// Call once per fighter: each call multiplies the collider sizes by 1.5 again, so a second
-    /// call gives 2.25 times the authored size.
+    /// Cleared again only through SetIsUsed.
     /// </summary>
-    public void InitTriggers(BasePlayerController player)
-    {
-        foreach(TriggerBody triggerBody in triggersBody)
-        {
-            triggerBody.player = player;
-            // Triggers take this object's layer so hits can be filtered per fighter.
-            triggerBody.gameObject.layer = gameObject.layer;
-            IncreaseCollider(triggerBody.transform, 1.5f);
-        }
-        foreach(TriggerAttack trigger in triggersAttack)
-        {
-            trigger.player = player;
-            trigger.gameObject.layer = gameObject.layer;
-            // Attack triggers start inactive and are only switched on during an attack.
-            trigger.gameObject.SetActive(false);
-            IncreaseCollider(trigger.transform, 1.5f);
-        }
-    }
+    private bool isUsed = false;
 
-    private void IncreaseCollider(Transform go, float koef)
+    // Start is called before the first frame update
+    void Start()
     {
-        BoxCollider2D boxCollider = go.GetComponent<BoxCollider2D>();
-        if(boxCollider)
+        
+    }
+    public void SetIsUsed(bool value)
+    {
+        isUsed = value;
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        // Forces the x rotation to zero every frame and keeps y and z.
+        transform.eulerAngles = new Vector3(0f, transform.eulerAngles.y, transform.eulerAngles.z);
+    }
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (isUsed)
         {
-            boxCollider.size = koef * boxCollider.size;
+            return;
         }
-        CircleCollider2D circleCollider = go.GetComponent<CircleCollider2D>();
-        if (circleCollider)
+        // Set before any check, so touching a collider with no TriggerBody, or touching while the
+        // attacker is damaged, still uses up this zone.
+        isUsed = true;
+        
+        TriggerBody triggerBody = collision.GetComponent<TriggerBody>();
+        // An attacker in the damaged state deals no damage, even though the contact is consumed.
+        if (!player.IsDamaged())
         {
-            circleCollider.radius = koef * circleCollider.radius;
-        }
-    }
-
-    public void EnabledLeftLeg()
-    {
-        EnabledTriggerAttack(TriggerAttackType.LeftLeg, true);
-    }
-    public void DisabledLeftLeg()
-    {
-        EnabledTriggerAttack(TriggerAttackType.LeftLeg, false);
-    }
-    public void EnabledRightLeg()
-    {
-        EnabledTriggerAttack(TriggerAttackType.RightLeg, true);
-    }
-    public void DisabledRightLeg()
-    {
-        EnabledTriggerAttack(TriggerAttackType.RightLeg, false);
-    }
-    public void EnabledLeftHang()
-    {
-        EnabledTriggerAttack(TriggerAttackType.LeftHang, true);
-    }
-    public void DisabledLeftHang()
-    {
-        EnabledTriggerAttack(TriggerAttackType.LeftHang, false);
-    }
-    public void EnabledRightHang()
-    {
-        EnabledTriggerAttack(TriggerAttackType.RightHang, true);
-    }
-    public void DisabledRightHang()
-    {
-        EnabledTriggerAttack(TriggerAttackType.RightHang, false);
-    }
-    public void DisabledAll()
-    {
-        EnabledTriggerAttack(TriggerAttackType.All, false);
-    }
-
-    /// <summary>
-    /// All matches every trigger regardless of its own type. A trigger is marked used while
-    /// inactive and unused while active, so a freshly enabled limb can register a hit.
-    /// </summary>
-    private void EnabledTriggerAttack(TriggerAttackType type, bool enabled)
-    {
-        foreach (TriggerAttack trigger in triggersAttack)
-        {
-            if (trigger.type == type || type == TriggerAttackType.All)
+            if (triggerBody)
             {
-                trigger.gameObject.SetActive(enabled);
-                trigger.SetIsUsed(!enabled);
+                // A hook does not deal damage here. A blocking target gets HitOnBlock, and any
+                // other target is pulled.
+                Hook hook = GetComponent<Hook>();
+                if (hook)
+                {
+                    if (triggerBody.player.IsBlocked())
+                    {
+                        hook.HitOnBlock();
+                    }
+                    else
+                    {
+                        hook.Hit(triggerBody.player);
+                        triggerBody.player.FlyOnHook();
+                    }
+                    enabled = false;
+                }
+                else
+                {
+                    float resultDamage = triggerBody.SetDamage(player.GetLastStateAttack(), collision.transform.position, player.countHittingHang, player.countHittingLeg);
+                    player.HitToEnemy(resultDamage);
+                }
             }
         }
-    }
 
-    /// <summary>
-    /// Sets the layer on the triggers only, not on this object itself.
-    /// </summary>
-    public void SetLayer(int value)
-    {
-        foreach (TriggerBody triggerBody in triggersBody)
+        // Skill zones keep their object active and only stop receiving this callback. Any other
+        // zone disappears until it is reactivated.
+        if ((type == TriggerAttackType.Spikes) ||
+            (type == TriggerAttackType.Laser) ||
+            (type == TriggerAttackType.Frost) ||
+            (type == TriggerAttackType.Hook))
         {
-            triggerBody.gameObject.layer = value;
+            enabled = false;
         }
-        foreach (TriggerAttack trigger in triggersAttack)
+        else
         {
-            trigger.gameObject.layer = value;
+            gameObject.SetActive(false);
         }
     }
 }
