@@ -206,7 +206,6 @@ public class BasePlayerController : MonoBehaviour
         // Jump attacks keep their horizontal speed.
         Vector3 move = new Vector3(hasMoveX ? 0f : currentSpeed * Time.deltaTime, gravityY * Time.deltaTime, 0f);
         // Move player
-        Vector3 tempImpulse = forceImpulse;
         // The impulse shrinks linearly toward zero. The hit-jump impulse (0.1, 0.3) has length
         // about 0.32 and fades at 0.4 per second in about 0.8 s. A 0.2 push fading at 5 per second
         // is gone in 0.04 s.
@@ -381,9 +380,7 @@ public class BasePlayerController : MonoBehaviour
     public bool IsBusyAttackAnimation()
     {
         // Busy means animator layer 1 is in any state other than "Empty".
-        bool result = !animator.GetCurrentAnimatorStateInfo(1).IsName("Empty");
-
-        return result;
+        return !animator.GetCurrentAnimatorStateInfo(1).IsName("Empty");
     }
 
     // Control by buttons
@@ -1064,7 +1061,7 @@ public class BasePlayerController : MonoBehaviour
 
             if (hasAddedEnemy)
             {
-                Destroy(gameObject.gameObject, 1f);
+                Destroy(gameObject, 1f);
             }
             else
             {
@@ -1174,9 +1171,7 @@ public class BasePlayerController : MonoBehaviour
     // Added smoke effect
     public void FXSmokeGround()
     {
-        Vector3 position = transform.position;
-
-        GamePlayManager.instance.AddedFXGroundSmoke(position);
+        GamePlayManager.instance.AddedFXGroundSmoke(transform.position);
     }
 
     public bool IsBlocked()

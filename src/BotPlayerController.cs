@@ -20,8 +20,7 @@ public class BotPlayerController : BasePlayerController
 	
 	public override float SetDamage(StateAnimatorAction typeHit, Vector3 position, int enemyCountHittingHang, int enemyCountHittingLeg)
     {
-        float resultDamage = base.SetDamage(typeHit, position, enemyCountHittingHang, enemyCountHittingLeg);
-        return resultDamage;
+        return base.SetDamage(typeHit, position, enemyCountHittingHang, enemyCountHittingLeg);
     }
     protected override void Update()
     {

@@ -98,7 +98,7 @@ public class SelectTournament : MonoBehaviour {
 
         foreach (TournamentSlotInfo item in tour.slots) {
 
-            TournamentCell cell = Instantiate(prefabTournamentCell, rtParentSlots) as TournamentCell;
+            TournamentCell cell = Instantiate(prefabTournamentCell, rtParentSlots);
             cell.SetInfo(item);
 
             cells.Add(cell);
@@ -106,7 +106,7 @@ public class SelectTournament : MonoBehaviour {
 
         // The gift cell is always last, so cells.Count is slots.Length + 1, and selecting index
         // slots.Length means the tournament is finished.
-        TournamentCell cellGift = Instantiate(prefabTournamentCellGift, rtParentSlots) as TournamentCell;
+        TournamentCell cellGift = Instantiate(prefabTournamentCellGift, rtParentSlots);
         cells.Add(cellGift);
 
         // The first layout snaps into place; only later selections animate.
@@ -248,7 +248,7 @@ public class SelectTournament : MonoBehaviour {
     /// </summary>
     private void AddedPlayerCell() {
 
-        playerCell = Instantiate(prefabTournamentCell, rtParentSlots) as TournamentCell;
+        playerCell = Instantiate(prefabTournamentCell, rtParentSlots);
         playerCell.SetPlayerInfo();
 
         RectTransform rt = playerCell.GetComponent<RectTransform>();

@@ -101,8 +101,7 @@ public class TournamentsManager : MonoBehaviour
 
     private string GetSavedFilename()
     {
-        string str = Application.persistentDataPath + "/" + "TournamentsData" + ".gd";
-        return str;
+        return Application.persistentDataPath + "/" + "TournamentsData" + ".gd";
     }
 
 #endregion Loading
@@ -142,9 +141,7 @@ public class TournamentsManager : MonoBehaviour
 
     public TournamentInfo GetCurrentTournament()
     {
-        int indexTourmanent = GetCurrentTournamentIndex();
-        TournamentInfo tInfo = tournaments[indexTourmanent];
-        return tInfo;
+        return tournaments[GetCurrentTournamentIndex()];
     }
 
     public void SetNeedNextSlot(bool value)
