@@ -34,9 +34,9 @@ public class ButtonRandomUnlock : MonoBehaviour
             {
                 // Shifts the text by half its width less 20, e.g. a preferred width of 200 gives x
                 // = 80.
-                float count = textUnlockRandom.preferredWidth / 2 - 20;
+                float posX = textUnlockRandom.preferredWidth / 2 - 20;
 
-                rt.anchoredPosition = new Vector2(count, rt.anchoredPosition.y);
+                rt.anchoredPosition = new Vector2(posX, rt.anchoredPosition.y);
             }
         }
         else

@@ -100,9 +100,9 @@ public class GamePlayManager : MonoBehaviour {
 	/// Acts only in tournament mode and only when the loser is the current enemy. It returns true
 	/// only if a character exists at the next index. The spawn itself happens one second later.
 	/// </summary>
-	public bool TryAddedNextTournamentEnemy(BasePlayerController pp) {
-		if (ModeManager.instance.GetModePlay() == ModePlay.Tournament && enemyPlayer == pp) {
-			posForNextEnemy = pp.transform.localPosition;
+	public bool TryAddedNextTournamentEnemy(BasePlayerController losePlayer) {
+		if (ModeManager.instance.GetModePlay() == ModePlay.Tournament && enemyPlayer == losePlayer) {
+			posForNextEnemy = losePlayer.transform.localPosition;
 
 			PlayerManager.instance.IncIndexEnemyInSlot();
 

@@ -41,14 +41,14 @@ public class MoveJoystickFloat : MoveJoystick
         float canvasScale = canvasScaler.transform.localScale.x;
 
         float minX = accessMoveRect.position.x - (accessMoveRect.sizeDelta.x * 0.5f) * canvasScale;
-        float MaxX = accessMoveRect.position.x + (accessMoveRect.sizeDelta.x * 0.5f) * canvasScale;
+        float maxX = accessMoveRect.position.x + (accessMoveRect.sizeDelta.x * 0.5f) * canvasScale;
 
         float minY = accessMoveRect.position.y - (accessMoveRect.sizeDelta.y * 0.5f) * canvasScale;
-        float MaxY = accessMoveRect.position.y + (accessMoveRect.sizeDelta.y * 0.5f) * canvasScale;
+        float maxY = accessMoveRect.position.y + (accessMoveRect.sizeDelta.y * 0.5f) * canvasScale;
 
         // Clamps the touch into accessMoveRect so the stick cannot spawn outside the allowed area.
-        float posX = Mathf.Min(Mathf.Max(data.position.x, minX), MaxX);
-        float posY = Mathf.Min(Mathf.Max(data.position.y, minY), MaxY);
+        float posX = Mathf.Min(Mathf.Max(data.position.x, minX), maxX);
+        float posY = Mathf.Min(Mathf.Max(data.position.y, minY), maxY);
 
          bkgJoystick.rectTransform.position = new Vector3(posX, posY, bkgJoystick.rectTransform.position.z);
 

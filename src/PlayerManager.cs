@@ -156,9 +156,9 @@ public class PlayerManager : MonoBehaviour {
 		data.coins += value;
 		Save();
 
-		ButtonRandomUnlock setting = FindObjectOfType<ButtonRandomUnlock>();
-		if (setting) {
-			setting.Refresh();
+		ButtonRandomUnlock buttonRandomUnlock = FindObjectOfType<ButtonRandomUnlock>();
+		if (buttonRandomUnlock) {
+			buttonRandomUnlock.Refresh();
 		}
 	}
 }
