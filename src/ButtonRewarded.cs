@@ -26,7 +26,7 @@ public class ButtonRewarded : MonoBehaviour
         isEnabled = AdmobManager.instance.IsLoadVideoRewarded();
 
         Color colorBtn = new Color(222.0f / 255.0f, 89.0f / 255.0f, 83.0f / 255.0f);
-        Color colorElements = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+        Color colorElements = Color.white;
 
         if (isEnabled == false)
         {

@@ -53,7 +53,7 @@ public class PlayMenu : MonoBehaviour
 
     public void EnabledSkillsButtons()
     {
-        imageIconSkill1.color = new Color(1, 1, 1, 1);
-        imageIconSkill2.color = new Color(1, 1, 1, 1);
+        imageIconSkill1.color = Color.white;
+        imageIconSkill2.color = Color.white;
     }
 }

@@ -32,7 +32,7 @@ public class TournamentCell : MonoBehaviour {
         go3.SetActive(false);
 
         imagesIcon1[0].sprite = value.icon;
-        imagesIcon1[0].transform.localScale = new Vector3(1, 1, 1);
+        imagesIcon1[0].transform.localScale = Vector3.one;
 
     }
 
