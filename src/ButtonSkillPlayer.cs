@@ -24,7 +24,6 @@ public class ButtonSkillPlayer : MonoBehaviour
         textEmpty.gameObject.SetActive(false);
 
         bool isOpen = false;
-        SkillType type = SkillType.Empty;
 
         if (skillButtonNumber == 1)
         {
